@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Configfile
+{
+    public static class StaticFields
+    {
+        public static string CurrentSaveName;
+    }
+}

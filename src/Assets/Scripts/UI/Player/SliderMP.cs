@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Datafile;
+
+namespace UIfile
+{
+    public class SliderMP : MonoBehaviour
+    {
+        private Slider slider;
+        private PlayerData playerData;
+
+        // Use this for initialization
+        void Start()
+        {
+            slider = GetComponent<Slider>();
+            playerData = PlayerData.singleton;
+        }
+
+        // Update is called once per frame
+        void Update()
+        {
+            slider.value = (float)playerData.CurMP / (float)playerData.MaxMP;
+        }
+    }
+}

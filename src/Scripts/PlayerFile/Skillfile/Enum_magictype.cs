@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Skillfile
+{
+    public enum Enum_magictype
+    {
+        FireWind, Dark, None
+    }
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+using Playerfile;
+
+namespace Monsterfile
+{
+    public class MonsterMove : IMonsterFSM
+    {
+        public void OnEnter()
+        {
+           
+        }
+
+        public void OnExit()
+        {
+            
+        }
+
+        public void OnUpdate()
+        {
+            Move();
+        }
+        void Move()
+        {
+            PlayerManager playerManager;
+            playerManager = PlayerManager.singleton;
+            playerManager.GetComponent<PlayerMove>().Run();
+            playerManager.GetComponent<PlayerJump>().Jump();
+        }
+    }
+}
