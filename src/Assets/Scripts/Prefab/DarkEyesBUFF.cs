@@ -3,7 +3,6 @@ using System;
 using Interfacefile;
 using Datafile;
 using Enemyfile;
-using UnityEngine.Events;
 
 namespace PrefabControlfile
 {
