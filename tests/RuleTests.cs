@@ -214,10 +214,10 @@ public class RuleTests
         Load();
         Place(61.5f);
         int player = LayerMask.GetMask("Player");
-        Assert.NotNull(RayCastFunc.Raycast(new Vector2(45, 1), new Vector2(0, 0), Vector2.right, 20, player).collider);
-        Assert.Null(RayCastFunc.RaycastView(new Vector2(45, 1), new Vector2(0, 0), Vector2.right, 20, player).collider);
+        Assert.NotNull(RayCastFunc.Raycast(new Vector2(45, 1), new Vector2(0, 0), new Vector2(1, 0), 20, player).collider);
+        Assert.Null(RayCastFunc.RaycastView(new Vector2(45, 1), new Vector2(0, 0), new Vector2(1, 0), 20, player).collider);
         Place(50);
-        Near(4.6f, RayCastFunc.RaycastView(new Vector2(45, 1), new Vector2(0, 0), Vector2.right, 20, player).distance, 0.01f);
+        Near(4.6f, RayCastFunc.RaycastView(new Vector2(45, 1), new Vector2(0, 0), new Vector2(1, 0), 20, player).distance, 0.01f);
     }
 
     [Fact]

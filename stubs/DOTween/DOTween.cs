@@ -140,7 +140,7 @@ namespace DG.Tweening
         }
 
         public static void PlayForward(this Tween t) { if (t != null) t.paused = false; }
-        public static void Kill(this Tween t, bool complete = false) { if (complete) t.Complete(); else t?.Kill(); }
+        public static void Kill(this Tween t) => t?.Kill();
 
         public static void Complete(this Tween t)
         {

@@ -135,8 +135,8 @@ namespace UnityEngine
     {
         Transform _parent;
         internal readonly List<Transform> children = new List<Transform>();
-        public Vector3 localPosition;
-        public Quaternion localRotation = Quaternion.identity;
+        internal Vector3 localPosition;
+        internal Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = new Vector3(1, 1, 1);
 
         public Vector3 position
