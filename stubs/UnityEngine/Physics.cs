@@ -75,15 +75,16 @@ namespace UnityEngine
         internal static void Step()
         {
             var colliders = Active();
-            var solids = colliders.Where(c => !c.isTrigger && c.body == null).ToList();
+            var bodies = colliders.ToDictionary(c => c, c => c.body);
+            var solids = colliders.Where(c => !c.isTrigger && bodies[c] == null).ToList();
             foreach (var body in World.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody2D>()).ToList())
             {
                 body.velocity += gravity * body.gravityScale * Time.deltaTime;
-                var own = colliders.Where(c => !c.isTrigger && c.body == body).ToList();
+                var own = colliders.Where(c => !c.isTrigger && bodies[c] == body).ToList();
                 Move(body, own, solids, 0, body.velocity.x * Time.deltaTime);
                 Move(body, own, solids, 1, body.velocity.y * Time.deltaTime);
             }
-            Triggers(Active());
+            Triggers(colliders, bodies);
         }
 
         // moves along one axis and stops against solid colliders that have no body, zeroing that part of the velocity
@@ -111,14 +112,14 @@ namespace UnityEngine
         }
 
         // Enter, Stay and Exit to both objects of each pair with a trigger and at least one body
-        static void Triggers(List<Collider2D> colliders)
+        static void Triggers(List<Collider2D> colliders, Dictionary<Collider2D, Rigidbody2D> bodies)
         {
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    Rigidbody2D ra = a.body, rb = b.body;
+                    Rigidbody2D ra = bodies[a], rb = bodies[b];
                     if ((a.isTrigger || b.isTrigger) && (ra != null || rb != null) && ra != rb && Overlap(a.bounds, b.bounds))
                         now.Add((a, b));
                 }
