@@ -270,7 +270,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "Assembly-CSharp");
+        static string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "Assembly-CSharp");
         public static event Action quitting;
 
         public static string persistentDataPath
