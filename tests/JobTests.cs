@@ -368,5 +368,14 @@ public class JobTests
         File.WriteAllText(SavePath("save6"), "{ broken");
         save.Load();
         Assert.Equal(2, Data.CurHP);
+
+        // a missing slot that cannot be written (/sys refuses new files, even to root): the load gives up
+        string folder = Application.persistentDataPath;
+        Application.persistentDataPath = "/sys";
+        Configfile.StaticFields.CurrentSaveName = "save7";
+        try { save.Load(); }
+        finally { Application.persistentDataPath = folder; }
+        Assert.False(File.Exists(SavePath("save7")));
+        Assert.Equal(2, Data.CurHP);
     }
 }

@@ -47,7 +47,8 @@ namespace SystemControllerfile
             catch (System.IO.FileNotFoundException ex)
             {
                 SaveByJson(name);
-                LoadFromJSON(name);
+                if (File.Exists(Path.Combine(Application.persistentDataPath, name + FILE_NAME)))
+                    LoadFromJSON(name);
             }
         }
 
