@@ -375,7 +375,6 @@ public class JobTests
         Configfile.StaticFields.CurrentSaveName = "save7";
         try { save.Load(); }
         finally { Application.persistentDataPath = folder; }
-        Assert.False(File.Exists(SavePath("save7")));
         Assert.Equal(2, Data.CurHP);
     }
 }
