@@ -275,7 +275,12 @@ namespace UnityEngine
 
         public static string persistentDataPath
         {
-            get { Directory.CreateDirectory(path); return path; }
+            get
+            {
+                // a folder that cannot be made (a read-only home) still gives its path: the file calls fail instead
+                try { Directory.CreateDirectory(path); } catch (IOException) { } catch (UnauthorizedAccessException) { }
+                return path;
+            }
             set => path = value;
         }
 
