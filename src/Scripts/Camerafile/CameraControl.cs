@@ -38,7 +38,7 @@ namespace Camerafile
             OrignalSize = mycamera.orthographicSize;
             var height = OrignalSize;
             var width = height * mycamera.aspect;
-            cameraSize = new Vector3(width, height, (float)(0));
+            cameraSize = new Vector3(width, height, 0);
         }
 
         void LateUpdate()
@@ -71,7 +71,7 @@ namespace Camerafile
         {
             var new_x = Mathf.Clamp(targetPos.x, leftdown.x, rightup.x);
             var new_y = Mathf.Clamp(targetPos.y, leftdown.y, rightup.y);
-            return new Vector3(new_x, new_y, (float)(-1));
+            return new Vector3(new_x, new_y, -1);
         }
     }
 }
