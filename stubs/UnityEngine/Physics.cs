@@ -48,8 +48,6 @@ namespace UnityEngine
         public override Bounds bounds => new Bounds(transform.position + transform.rotation * (Vector3)offset, size);
     }
 
-    public class PolygonCollider2D : Collider2D { }
-
     public struct RaycastHit2D
     {
         public Collider2D collider;

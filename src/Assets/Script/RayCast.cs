@@ -4,14 +4,12 @@ public static class RayCastFunc
 {
     public static RaycastHit2D Raycast(Vector2 pos, Vector2 offset, Vector2 rayDirection, float length, LayerMask layer)
     {
-        RaycastHit2D hit = Physics2D.Raycast(pos + offset, rayDirection, length, layer);
-        return hit;
+        return Physics2D.Raycast(pos + offset, rayDirection, length, layer);
     }
 
     public static RaycastHit2D LineCast(Vector2 pos, Vector2 offsetX, Vector2 offsetY, LayerMask layer)
     {
-        RaycastHit2D hit = Physics2D.Linecast(pos + offsetX, pos + offsetY, layer);
-        return hit;
+        return Physics2D.Linecast(pos + offsetX, pos + offsetY, layer);
     }
 
     public static RaycastHit2D RaycastView(Vector2 pos, Vector2 offset, Vector2 rayDirection, float maxRayLength, LayerMask layer)

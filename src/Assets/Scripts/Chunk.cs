@@ -44,7 +44,6 @@ namespace Chunkfile
         public void SetBounds()
         {
             BoxCollider2D boxCollider2D = GetComponent<BoxCollider2D>();
-            PolygonCollider2D polygonCollider2D = GetComponent<PolygonCollider2D>();
             if(boxCollider2D != null)
             {
                 bounds = boxCollider2D.bounds;

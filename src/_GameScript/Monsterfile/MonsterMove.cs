@@ -21,8 +21,7 @@ namespace Monsterfile
         }
         void Move()
         {
-            PlayerManager playerManager;
-            playerManager = PlayerManager.singleton;
+            PlayerManager playerManager = PlayerManager.singleton;
             playerManager.GetComponent<PlayerMove>().Run();
             playerManager.GetComponent<PlayerJump>().Jump();
         }

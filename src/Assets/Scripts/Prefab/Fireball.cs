@@ -75,8 +75,7 @@ namespace PrefabControlfile
         //飞行动画
         private void PlayeFlyAnim()
         {
-            float vx;
-            vx = (transform.position.x + PlayerManager.singleton.rig2d?.transform.right.x * distance_fly).Value;
+            float vx = (transform.position.x + PlayerManager.singleton.rig2d?.transform.right.x * distance_fly).Value;
 
             flyTween= transform.DOMoveX(vx, time_fly).SetEase(Ease.InQuad).OnComplete(()=> 
             {
