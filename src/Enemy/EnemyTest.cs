@@ -337,7 +337,7 @@ namespace Enemyfile
                     NormalHurt(damage);//普通伤害
                     break;
                 case Interfacefile.Enum_damagetype.poison:
-                    PotionHurt(damage);//毒伤
+                    PoisonHurt(damage);//毒伤
                     break;
                 case Interfacefile.Enum_damagetype.fired:
                     FireHurt(damage);//火伤
@@ -366,7 +366,7 @@ namespace Enemyfile
             animator.Play("guard_hurt");//播放状态动画
             health -= damage;//状态变化
         }
-        void PotionHurt(int damage)//毒伤
+        void PoisonHurt(int damage)//毒伤
         {
             animator.Play("guard_poison");//播放状态动画
             health -= damage;//状态变化

@@ -67,13 +67,13 @@ namespace Datafile
         // 储存单个点火器的数据
         public List<_FireData> Save_AllFiresData()
         {
-            List<_FireData> fireDatas = new List<_FireData>();
+            List<_FireData> datas = new List<_FireData>();
 
-            for(int i = 0; i < this.fireDatas.Count; ++i)
+            for(int i = 0; i < fireDatas.Count; ++i)
             {
-                fireDatas.Add(this.fireDatas[i].Save_FireData());
+                datas.Add(fireDatas[i].Save_FireData());
             }
-            return fireDatas;
+            return datas;
         }
     }
 }

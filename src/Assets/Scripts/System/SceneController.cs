@@ -56,10 +56,10 @@ namespace SystemControllerfile
             var loadSceneAsync = SceneManager.LoadSceneAsync("MainScene");
             yield return loadSceneAsync;
 
-            var s = GetSaveSystem();
-            if (s != null)
+            var saveController = GetSaveSystem();
+            if (saveController != null)
             {
-                s.Load();
+                saveController.Load();
             }
         }
 
